@@ -9,6 +9,8 @@ namespace Groundwork.Core.Threading
 
         private string methodName = string.Empty;
 
+        private bool released;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="AquireMutext" /> class.
         /// </summary>
@@ -43,12 +45,13 @@ namespace Groundwork.Core.Threading
         {
             Console.WriteLine("Lock Released manually on {0}", methodName);
             mutextLock.ReleaseMutex();
+            released = true;
         }
 
         public void Dispose()
         {
             if (!string.IsNullOrEmpty(methodName)) Console.WriteLine("Lock Released on {0}", methodName);
-            mutextLock.ReleaseMutex();
+            if (!released) mutextLock.ReleaseMutex();
         }
     }
 }

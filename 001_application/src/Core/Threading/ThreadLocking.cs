@@ -5,7 +5,7 @@ namespace Groundwork.Core.Threading
 {
     public class ThreadLocking : IDisposable
     {
-        private static AutoResetEvent resetEvent = new AutoResetEvent(false);
+        private static AutoResetEvent resetEvent = new AutoResetEvent(true);
 
         private string methodName = string.Empty;
 
