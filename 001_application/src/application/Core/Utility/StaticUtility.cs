@@ -45,7 +45,7 @@ namespace Groundwork.Core
         public static string BuildPath(string path)
         {
             const char separator = ':';
-            const char backwardslash = '\\';
+            char backwardslash = Path.DirectorySeparatorChar;
 
             if (string.IsNullOrEmpty(path))
             {
@@ -55,19 +55,19 @@ namespace Groundwork.Core
             var drive = path.Substring(0, path.IndexOf(separator) + 1);
             var tmp = path.Substring(0, path.IndexOf(separator) + 1);
 
-            path = path.Replace(tmp, string.Empty);
+            path = path.Substring(tmp.Length);
 
             if (!Directory.Exists(path))
             {
                 var directories = path.Split(Convert.ToChar(backwardslash));
                 Array.ForEach(directories, p =>
                 {
-                    tmp = tmp + "\\" + p;
+                    tmp = tmp + p + backwardslash;
                     Directory.CreateDirectory(tmp);
                 });
             }
 
-            return (drive + (path.EndsWith("\\") ? path : path + "\\"));
+            return (drive + (path.EndsWith(backwardslash.ToString()) ? path : path + backwardslash));
         }
 
         public static T ConvertTo<T>(object value) where T : IConvertible
