@@ -54,12 +54,15 @@ namespace Groundwork.Extensions
         /// </summary>
         /// <param name="list">Target object array.</param>
         /// <param name="value">Value to add.</param>
-        public static void AddIfNotExists(this object[] list, object value)
+        /// <returns>The array grown by one with the value last, or the same array when it already holds the value.</returns>
+        public static object[] AddIfNotExists(this object[] list, object value)
         {
             if (!list.Contains(value))
             {
-                list.SetValue(value, list.Length + 1);
+                Array.Resize(ref list, list.Length + 1);
+                list.SetValue(value, list.Length - 1);
             }
+            return list;
         }
 
         /// <summary>Splits a List into sub‑Lists of a specified maximum size.</summary>

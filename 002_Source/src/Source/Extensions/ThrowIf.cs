@@ -27,13 +27,13 @@ namespace Groundwork.Extensions
                 throw new ArgumentNullException("value", string.Format("context: {0}, message: {1}", context, message));
             }
         }
-        /// <summary>Throws an ArgumentNullException if the array reference is not null.</summary>
+        /// <summary>Throws an ArgumentNullException if the array reference is null or empty.</summary>
         /// <param name="values">Array instance.</param>
         /// <param name="message">Custom message.</param>
         /// <param name="context">Context identifier.</param>
         public static void ThrowIfNullOrEmpty(this string[] values, string message = "", string context = "")
         {
-            if (values != null)
+            if (values == null || values.Length == 0)
             {
                 throw new ArgumentNullException("value", string.Format("context: {0}, message: {1}", context, message));
             }
