@@ -1,4 +1,5 @@
 using Groundwork.Core;
+using Groundwork.Core.Threading;
 using Groundwork.Extensions;
 using System;
 using System.Collections.Generic;
@@ -40,6 +41,45 @@ namespace Groundwork.Tests
             Assert.Equal(new[] { 1, 2 }, list);
             Assert.True(watch.Elapsed < TimeSpan.FromSeconds(10), watch.Elapsed.ToString());
         }
+
+        [Fact]
+        public void MutextLockRefusesWhileAnotherThreadHoldsIt()
+        {
+            using (var entered = new ManualResetEvent(false))
+            using (var gate = new ManualResetEvent(false))
+            {
+                var holder = new Thread(() => new List<int>().MutextLock(v => { entered.Set(); gate.WaitOne(); }));
+                holder.Start();
+                entered.WaitOne();
+                var ran = false;
+                try
+                {
+                    Assert.Throws<TimeoutException>(() => new List<int>().MutextLock(TimeSpan.FromMilliseconds(100), v => ran = true));
+                }
+                finally
+                {
+                    gate.Set();
+                    holder.Join();
+                }
+                Assert.False(ran);
+            }
+        }
+
+        [Fact]
+        public void ThreadBlockAdmitsOneHolderAfterReleaseAndDispose()
+        {
+            var first = new ThreadLocking("first");
+            ThreadLocking second = null;
+            var waiter = new Thread(() => second = new ThreadLocking("second"));
+            waiter.Start();
+            first.Release();
+            waiter.Join();
+            first.Dispose();
+            var ran = false;
+            Assert.Throws<TimeoutException>(() => new List<int>().ThreadBlock(TimeSpan.FromMilliseconds(100), v => ran = true));
+            second.Dispose();
+            Assert.False(ran);
+        }
     }
 
     public class CoreTests
@@ -71,6 +111,7 @@ namespace Groundwork.Tests
             Assert.Equal(5, Settings.GetSetting("Missing", 5));
             Assert.Equal(109, Settings.GetSetting("SomeSection", "MaxConnection", 100));
             Assert.Equal(100, Settings.GetSetting("SomeSection", "Missing", 100));
+            Assert.Equal(100, Settings.GetSetting("NoSection", "MaxConnection", 100));
             Assert.Throws<ArgumentNullException>(() => Settings.GetSetting("", 1));
             Assert.Throws<ArgumentNullException>(() => Settings.GetSetting("SomeSection", "", 1));
         }

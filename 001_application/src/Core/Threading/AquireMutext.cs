@@ -21,7 +21,7 @@ namespace Groundwork.Core.Threading
             methodName = method;
 
             if (!string.IsNullOrEmpty(methodName)) Console.WriteLine("Lock Aquired on {0}", method);
-            mutextLock.WaitOne(expiry);
+            if (!mutextLock.WaitOne(expiry)) throw new TimeoutException(string.Format("Lock not aquired on {0}", method));
 
         }
 
@@ -35,7 +35,7 @@ namespace Groundwork.Core.Threading
             methodName = method;
 
             if (!string.IsNullOrEmpty(methodName)) Console.WriteLine("Lock Aquired on {0}", methodName);
-            mutextLock.WaitOne(expiry);
+            if (!mutextLock.WaitOne(expiry)) throw new TimeoutException(string.Format("Lock not aquired on {0}", methodName));
         }
 
         /// <summary>

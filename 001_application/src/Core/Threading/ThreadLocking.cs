@@ -9,6 +9,8 @@ namespace Groundwork.Core.Threading
 
         private string methodName = string.Empty;
 
+        private bool released;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="ThreadLocking" /> class.
         /// </summary>
@@ -19,7 +21,7 @@ namespace Groundwork.Core.Threading
             methodName = method;
 
             Console.WriteLine("AutoResetEvent set on {0}", methodName);
-            resetEvent.WaitOne(expiry);
+            if (!resetEvent.WaitOne(expiry)) throw new TimeoutException(string.Format("AutoResetEvent not set on {0}", methodName));
 
         }
 
@@ -30,6 +32,7 @@ namespace Groundwork.Core.Threading
         {
             Console.WriteLine("AutoResetEvent released manually on {0}", methodName);
             resetEvent.Set();
+            released = true;
         }
 
         /// <summary>
@@ -43,13 +46,13 @@ namespace Groundwork.Core.Threading
             methodName = method;
 
             Console.WriteLine("AutoResetEvent set on {0}", methodName);
-            resetEvent.WaitOne(expiry);
+            if (!resetEvent.WaitOne(expiry)) throw new TimeoutException(string.Format("AutoResetEvent not set on {0}", methodName));
         }
 
         public void Dispose()
         {
             Console.WriteLine("AutoResetEvent released on {0}", methodName);
-            resetEvent.Set();
+            if (!released) resetEvent.Set();
         }
     }
 }

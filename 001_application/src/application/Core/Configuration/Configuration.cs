@@ -58,7 +58,7 @@ namespace Groundwork.Utility.Configuration
             }
 
             var config = ConfigurationManager.GetSection(section) as NameValueCollection;
-            return null == config ? default(T) : GetConfigurationSection(config, key, defaultValue);
+            return null == config ? defaultValue : GetConfigurationSection(config, key, defaultValue);
         }
 
         internal static T GetConfigurationSection<T>(NameValueCollection config, string key, T defaultValue)

@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 
 namespace Groundwork.Core
 {
     public class GenericUtility
     {
+        private static readonly List<Timer> pendingTimers = new List<Timer>();
+
         /// <summary>
         /// Executes the operations in the list of actions supplied, one after another.
         /// </summary>
@@ -74,7 +77,12 @@ namespace Groundwork.Core
         /// <param name="operation">The operation.</param>
         public static void DelayedExecute(int seconds, Action operation)
         {
-            var timer = new Timer(o => operation(), null, Math.Max(0L, (long)TimeSpan.FromSeconds(seconds).TotalMilliseconds), -1L);
+            Timer timer = null;
+            lock (pendingTimers)
+            {
+                timer = new Timer(o => { lock (pendingTimers) pendingTimers.Remove(timer); operation(); }, null, Math.Max(0L, (long)TimeSpan.FromSeconds(seconds).TotalMilliseconds), -1L);
+                pendingTimers.Add(timer);
+            }
         }
     }
 }
