@@ -64,6 +64,26 @@ namespace Groundwork.Tests
         }
 
         [Fact]
+        public void RelativeAndLockedFiles()
+        {
+            var folder = Guid.NewGuid().ToString("N");
+            var file = Path.Combine(folder, "f.xml");
+            try
+            {
+                "<r/>".SaveToFile(folder, "f.xml");
+                Assert.Equal("r", file.XDocumentFromFile().Root.Name.LocalName);
+                using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.None))
+                {
+                    Assert.Throws<IOException>(() => file.XmlDocumentFromFile());
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void XmlParsesAndSerializes()
         {
             Assert.Equal("b", "<a><b/></a>".ToXDocument().Root.Elements().Single().Name.LocalName);
@@ -87,7 +107,8 @@ namespace Groundwork.Tests
             var stream = "h\u00e9llo".ToStream();
             Assert.Equal("h\u00e9llo", Streams.ToString(stream));
             Assert.Equal("h\u00e9llo".ToByteArray(), Strings.ReadToEnd(stream));
-            Assert.Equal(stream.Length, stream.Position);
+            Assert.Equal(0, stream.Position);
+            Assert.Equal("h\u00e9llo", new StreamReader(stream).ReadToEnd());
 
             var big = new string('x', 10000);
             Assert.Equal(big, Streams.ToString(big.ToStream()));
@@ -218,6 +239,7 @@ namespace Groundwork.Tests
             Assert.Equal(3, paragraphs.Length);
             Assert.NotEmpty(used);
             Assert.All(used, w => Assert.Contains(w, words));
+            Assert.Equal(3, "".LorumIpsum(3, 3, 1, 1, 1).Split(new[] { ' ', '.', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Length);
         }
 
         [Fact]
@@ -236,6 +258,7 @@ namespace Groundwork.Tests
 
             var dictionary = "a=1;b=2".ToDictionary<string, int>('=', ';');
             Assert.Equal(2, dictionary["b"]);
+            Assert.Equal(new[] { 1, 0 }, "a=1;b;".ToDictionary<string, int>('=', ';').Values);
             Assert.Equal(new[] { 1, 2, 3 }, "1,2,,3".ToList<int>(','));
         }
 

@@ -26,7 +26,7 @@ namespace Groundwork.Extensions
             {
                 try
                 {
-                    var securityPermission = new FileIOPermission(FileIOPermissionAccess.Write, path);
+                    var securityPermission = new FileIOPermission(FileIOPermissionAccess.Write, Path.GetFullPath(path));
                     securityPermission.Demand();
                     File.WriteAllText(fullpath, value);
                 }
@@ -90,11 +90,11 @@ namespace Groundwork.Extensions
             {
                 try
                 {
-                    var securityPermission = new FileIOPermission(FileIOPermissionAccess.Read, path);
+                    var securityPermission = new FileIOPermission(FileIOPermissionAccess.Read, Path.GetFullPath(path));
                     securityPermission.Demand();
                     fileData = File.ReadAllText(path);
                 }
-                catch
+                catch (SecurityException)
                 {
                     throw new System.IO.FileNotFoundException(path);
                 }

@@ -20,8 +20,8 @@ namespace Groundwork.Extensions
         {
             string loremText = StaticUtility.GetEmbeddedData("LorumIpsum.txt", "Data");
             var rnd = new Random();
-            int numberOfSentences = rnd.Next(maximumSentences - minimumSentences) + minimumSentences + 1;
-            int numberOfWords = rnd.Next(maximumWords - minimumWords) + minimumWords + 1;
+            int numberOfSentences = rnd.Next(maximumSentences - minimumSentences + 1) + minimumSentences;
+            int numberOfWords = rnd.Next(maximumWords - minimumWords + 1) + minimumWords;
             string[] loremWords = loremText.Split(new char[] { ';' });
             System.Text.StringBuilder generatedText = new System.Text.StringBuilder();
             for (int p = 0; p < numberOfParagraphs; p++)
@@ -129,17 +129,17 @@ namespace Groundwork.Extensions
         where R : IConvertible
         {
             Dictionary<T, R> returnDictionary = new Dictionary<T, R>();
-            var keyValueArray = value.Split(new char[] { itemDelimiter });
+            var keyValueArray = value.Split(new char[] { itemDelimiter }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var keyValue in keyValueArray)
             {
                 var keyValuePair = keyValue.Split(new char[] { keyValueDelimiter });
                 var key = keyValuePair[0];
-                var val = keyValuePair[1];
+                var val = keyValuePair.Length > 1 ? keyValuePair[1] : null;
                 if (keyValuePair[0] != null)
                 {
                     key = keyValuePair[0];
                 }
-                if (keyValuePair[1] != null)
+                if (keyValuePair.Length > 1 && keyValuePair[1] != null)
                 {
                     val = keyValuePair[1];
                 }
@@ -173,6 +173,7 @@ namespace Groundwork.Extensions
             Stream stream = new MemoryStream();
             byte[] input = System.Text.Encoding.UTF8.GetBytes(value);
             stream.Write(input, 0, input.Length);
+            stream.Position = 0;
             return stream;
         }
         /// <summary>Reads all bytes from a stream without closing it.</summary>
