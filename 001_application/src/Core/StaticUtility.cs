@@ -44,30 +44,30 @@ namespace Groundwork.Core
 
         public static string BuildPath(string path)
         {
-            const char separator = ':';
-            char backwardslash = Path.DirectorySeparatorChar;
+            const char driveSeparator = ':';
+            char directorySeparator = Path.DirectorySeparatorChar;
 
             if (string.IsNullOrEmpty(path))
             {
                 throw new ArgumentNullException("path");
             }
 
-            var drive = path.Substring(0, path.IndexOf(separator) + 1);
-            var tmp = path.Substring(0, path.IndexOf(separator) + 1);
+            var drive = path.Substring(0, path.IndexOf(driveSeparator) + 1);
+            var currentPath = drive;
 
-            path = path.Substring(tmp.Length);
+            path = path.Substring(drive.Length);
 
             if (!Directory.Exists(path))
             {
-                var directories = path.Split(Convert.ToChar(backwardslash));
+                var directories = path.Split(directorySeparator);
                 Array.ForEach(directories, p =>
                 {
-                    tmp = tmp + p + backwardslash;
-                    Directory.CreateDirectory(tmp);
+                    currentPath = currentPath + p + directorySeparator;
+                    Directory.CreateDirectory(currentPath);
                 });
             }
 
-            return (drive + (path.EndsWith(backwardslash.ToString()) ? path : path + backwardslash));
+            return (drive + (path.EndsWith(directorySeparator.ToString()) ? path : path + directorySeparator));
         }
 
         public static T ConvertTo<T>(object value) where T : IConvertible
