@@ -20,7 +20,7 @@ namespace Groundwork.Utility.Configuration
 
             var config = ConfigurationManager.AppSettings;
 
-            return null == config ? default(T) : GetConfigurationSection(config, key, defaultValue);
+            return null == config ? default(T) : GetConfigurationValue(config, key, defaultValue);
         }
 
         /// <summary>
@@ -58,10 +58,10 @@ namespace Groundwork.Utility.Configuration
             }
 
             var config = ConfigurationManager.GetSection(section) as NameValueCollection;
-            return null == config ? defaultValue : GetConfigurationSection(config, key, defaultValue);
+            return null == config ? defaultValue : GetConfigurationValue(config, key, defaultValue);
         }
 
-        internal static T GetConfigurationSection<T>(NameValueCollection config, string key, T defaultValue)
+        internal static T GetConfigurationValue<T>(NameValueCollection config, string key, T defaultValue)
         {
             if (null == config)
             {
