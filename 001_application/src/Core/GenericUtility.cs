@@ -80,7 +80,7 @@ namespace Groundwork.Core
             Timer timer = null;
             lock (pendingTimers)
             {
-                timer = new Timer(o => { lock (pendingTimers) pendingTimers.Remove(timer); operation(); }, null, Math.Max(0L, (long)TimeSpan.FromSeconds(seconds).TotalMilliseconds), -1L);
+                timer = new Timer(o => { lock (pendingTimers) pendingTimers.Remove(timer); operation(); }, null, Math.Max(0L, (long)TimeSpan.FromSeconds(seconds).TotalMilliseconds), Timeout.Infinite);
                 pendingTimers.Add(timer);
             }
         }
