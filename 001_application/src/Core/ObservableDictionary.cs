@@ -38,7 +38,7 @@ namespace Groundwork.Core
 
         #region Methods
 
-        public void Add(TKey key, TValue value)
+        public new void Add(TKey key, TValue value)
         {
             if (!base.ContainsKey(key))
             {
@@ -49,7 +49,7 @@ namespace Groundwork.Core
             }
         }
 
-        public bool Remove(TKey key)
+        public new bool Remove(TKey key)
         {
             TValue value;
             if (base.TryGetValue(key, out value))
