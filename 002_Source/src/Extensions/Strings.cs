@@ -146,8 +146,8 @@ namespace Groundwork.Extensions
 
                 T returnKey = default(T);
                 R returnValue = default(R);
-                bool isSuccessFullKey = Objects.TryConvert<T>(key, out returnKey);
-                bool isSuccessFullValue = Objects.TryConvert<R>(val, out returnValue);
+                Objects.TryConvert<T>(key, out returnKey);
+                Objects.TryConvert<R>(val, out returnValue);
                 returnDictionary.Add(returnKey, returnValue);
             }
             return returnDictionary;
