@@ -81,17 +81,17 @@ namespace Groundwork.Extensions
         /// <returns>IList of attributes (descending order of retrieval index).</returns>
         public static IList<T> GetAttributes<T>(this object typeValue)
         {
-            SortedList<int, T> _attributes = new SortedList<int, T>();
-            object[] at = typeValue.GetType().GetCustomAttributes(true);
-            for (var index = 0; index < at.Length; index++)
+            SortedList<int, T> attributes = new SortedList<int, T>();
+            object[] customAttributes = typeValue.GetType().GetCustomAttributes(true);
+            for (var index = 0; index < customAttributes.Length; index++)
             {
-                var attr = at[index];
+                var attr = customAttributes[index];
                 if (attr.GetType() == typeof(T))
                 {
-                    _attributes.Add(index, ((T)attr));
+                    attributes.Add(index, (T)attr);
                 }
             }
-            var ret = _attributes.OrderByDescending(k => k.Key);
+            var ret = attributes.OrderByDescending(k => k.Key);
             return ret.Select(k => k.Value).ToList<T>();
         }
         /// <summary>Creates a deep clone of the object using binary serialization.</summary>
