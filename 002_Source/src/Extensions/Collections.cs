@@ -10,7 +10,6 @@ namespace Groundwork.Extensions
     /// Extension methods for various collection and string enumeration scenarios.
     /// Includes helpers for add-if-missing semantics, splitting lists into chunks,
     /// intersection checks, conversions to observable collections and enumeration helpers.
-    /// All public members include SA1600-style XML documentation.
     /// </summary>
     public static class Collections
     {
